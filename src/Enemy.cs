@@ -19,8 +19,8 @@ public class Enemy : MonoBehaviour
     void Update()
     {
         isDead = GetComponent<EnemyHealth>().getIfDead();
-        // The check is below zero, so at exactly zero health enemies keep chasing.
-        if(isDead || player.GetComponent<CharHealth>().currentHealth < 0)
+        // A player at zero health is dead, so enemies stop chasing.
+        if(isDead || player.GetComponent<CharHealth>().currentHealth <= 0)
         {
             // A disabled agent rejects SetDestination, which is why the else branch is skipped.
             nav.enabled = false;

@@ -22,8 +22,8 @@ public class EnemyAttack : MonoBehaviour
     void Update()
     {
         timer += Time.deltaTime;
-        // An enemy at zero health still passes this check and may attack.
-        if (timer >= cd && inRange && GetComponent<EnemyHealth>().currentHealth >= 0)
+        // An enemy at zero health is dead and fails this check, so it no longer attacks.
+        if (timer >= cd && inRange && GetComponent<EnemyHealth>().currentHealth > 0)
         {
             Attack();
         }
@@ -47,9 +47,9 @@ public class EnemyAttack : MonoBehaviour
 
     void Attack()
     {
-        // The timer resets only when a hit lands, so once the player drops below zero attacks
+        // The timer resets only when a hit lands, so once the player reaches zero attacks
         // stop.
-        if(playerHealth.currentHealth >= 0)
+        if(playerHealth.currentHealth > 0)
         {
             timer = 0f;
 
