@@ -109,7 +109,7 @@ public class GameTests
         var player = NewGame();
         Play("aim 0 -5");
         Assert.Equal(-1f, player.transform.forward.z, 3);
-        Play("aim 30 30");
+        Play("aim 10.5 0");
         Assert.Equal(-1f, player.transform.forward.z, 3);
     }
 
