@@ -144,7 +144,7 @@ public static class Engine
 
     public static void Frame()
     {
-        var behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+        var behaviours = Object.FindObjectsOfType<MonoBehaviour>();
         foreach (var b in behaviours.Where(b => b.enabled && !b.started))
         {
             b.started = true;
