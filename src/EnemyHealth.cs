@@ -75,4 +75,9 @@ public class EnemyHealth : MonoBehaviour
     {
         return isDead;
     }
+
+    void OnDestroy()
+    {
+        Destroy(mat);
+    }
 }

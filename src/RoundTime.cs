@@ -52,7 +52,7 @@ public class RoundTime : MonoBehaviour
             gg.text = "Round " + round + " Over, Right Click to Continue";
             // GetMouseButton is true each frame the button is held, so a long press can run this
             // block on several frames.
-            if (Input.GetMouseButton(1))
+            if (Input.GetMouseButton(1) && timeLeft > 0f && charHealth.currentHealth > 0)
             {
                 // Each round requires one more kill, for example 5, then 6, then 7.
                 ++totalKills;
@@ -94,6 +94,7 @@ public class RoundTime : MonoBehaviour
     {
         Debug.Log("Reloaded");
         // These statics survive a scene reload, so they are cleared by hand.
+        timeLeft = 60f;
         Spawnmanager.addDmg = 0;
         Spawnmanager.addHealth = 0;
     }

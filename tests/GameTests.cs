@@ -62,7 +62,7 @@ public class GameTests
         for (int round = 2; round <= 10; round++)
         {
             Assert.Equal(round <= 5 ? 0 : 5, Spawnmanager.addDmg);
-            RoundTime.timeLeft = 0f;
+            RoundTime.curKills = Spawnmanager.total;
             Play("rclick");
         }
         Assert.Equal((10, 10), (Spawnmanager.addDmg, Spawnmanager.addHealth));
@@ -70,12 +70,14 @@ public class GameTests
     }
 
     [Fact]
-    public void TimeoutOrDeathEndsTheGameAndRightClickAfterDeathReloadsTheScene()
+    public void TimeoutOrDeathEndsTheGameAndRightClickAfterEitherReloadsTheScene()
     {
         NewGame();
         RoundTime.timeLeft = 0.01f;
         Play("wait 0.1");
         Assert.Equal("Game Over\nScore: 0 after 1 rounds\nRight click to restart", SampleScene.message.text);
+        Play("rclick");
+        Assert.Equal(("60", 5), (SampleScene.time.text, Spawnmanager.total));
 
         var player = NewGame();
         Spawnmanager.addDmg = Spawnmanager.addHealth = ScoringScript.score = ScoringScript.money = 20;
@@ -86,7 +88,7 @@ public class GameTests
         System.Console.SetOut(log);
         Play("rclick");
         Assert.Contains("Reloaded", log.ToString());
-        Assert.Equal(("100", "Score: 0", "60"), (SampleScene.health.text, SampleScene.score.text, SampleScene.time.text));
+        Assert.Equal(("100", "Score: 0"), (SampleScene.health.text, SampleScene.score.text));
         Assert.Equal((0, 0, 20), (Spawnmanager.addDmg, Spawnmanager.addHealth, ScoringScript.money));
     }
 

@@ -99,7 +99,7 @@ public static class Input
     internal static void EndFrame() => mouseButtons.CopyTo(lastFrame, 0);
 }
 
-public class Material
+public class Material : Object
 {
     public Color color = Color.white;
 }

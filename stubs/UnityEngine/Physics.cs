@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: plain physics (axis-aligned boxes, no collision response), raycasts and
-// the camera's ray.
+// Stand-in for the Unity engine: plain physics (boxes, no collision response), raycasts, the camera's ray.
 using System;
 using System.Collections.Generic;
 using System.Linq;
